@@ -1,0 +1,7 @@
+/// <summary>
+/// Implicit values: Thumbnail is 0 and the default, FullSizePhoto is 1.
+/// </summary>
+public enum AN_CameraCaptureType {
+	Thumbnail,
+	FullSizePhoto
+}

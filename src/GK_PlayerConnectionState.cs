@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Unknown is 0, so an unset value reads as Unknown.
+/// </summary>
+public enum GK_PlayerConnectionState  {
+	Unknown,
+	Connected,
+	Disconnected
+}

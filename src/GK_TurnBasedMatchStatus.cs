@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Unknown is 0, so an unset status reads as Unknown.
+/// </summary>
+public enum GK_TurnBasedMatchStatus  {
+	Unknown,
+	Open,
+	Ended,
+	Matching
+}

@@ -161,26 +161,16 @@ static class Program
             string.Join(", ", Scene.Panels.Where(panel => panel.gameObject.activeSelf).Select(panel => panel.name)),
             Time.time, Time.timeScale, Application.targetFrameRate);
 
-        foreach (UILabel label in Resources.FindObjectsOfTypeAll<UILabel>())
-        {
-            if (label.gameObject.activeSelf && label.text.Length > 0)
-                screen.AppendFormat(CultureInfo.InvariantCulture, "  {0}: \"{1}\"{2}\n", label.name, label.text,
-                    label.alpha < 1f ? string.Format(CultureInfo.InvariantCulture, " (alpha {0:0.00})", label.alpha) : "");
-        }
-
-        foreach (CupBehaviour cup in Scene.Cups)
-        {
-            screen.Append("  " + cup.name + ": ");
-            if (!cup.gameObject.activeSelf)
-                screen.Append("off\n");
-            else
-                screen.AppendFormat(CultureInfo.InvariantCulture, "{0}{1}{2}, speed {3:0.00}\n", cup.CupType,
-                    cup.GetComponent<EdgeCollider2D>().enabled ? ", armed" : "", cup.IsLost ? ", lost" : "",
-                    cup.animation[cup.animation.clip.name].speed);
-        }
-
-        screen.Append("  balls:" + string.Concat(Scene.Balls.Select(ball => " " + (Array.IndexOf(Scene.Balls, ball) + 1) + " " +
-            (!ball.gameObject.activeSelf ? "off" : (IsFalling(ball) ? "falling " : "waiting ") + ball.BallType))) + "\n");
+        screen.Append("  labels:" + string.Concat(Resources.FindObjectsOfTypeAll<UILabel>()
+            .Where(label => label.gameObject.activeSelf && label.text.Length > 0)
+            .Select(label => string.Format(CultureInfo.InvariantCulture, " [{0}: \"{1}\"{2}]", label.name, label.text,
+                label.alpha < 1f ? string.Format(CultureInfo.InvariantCulture, ", alpha {0:0.00}", label.alpha) : ""))) + "\n");
+        screen.Append("  cups:" + string.Concat(Scene.Cups.Select((cup, i) => " " + (i + 1) + " " + (!cup.gameObject.activeSelf ? "off"
+            : string.Format(CultureInfo.InvariantCulture, "{0}{1}{2} speed {3:0.00}", cup.CupType,
+                cup.GetComponent<EdgeCollider2D>().enabled ? " armed" : "", cup.IsLost ? " lost" : "",
+                cup.animation[cup.animation.clip.name].speed)) + ";")) + "\n");
+        screen.Append("  balls:" + string.Concat(Scene.Balls.Select((ball, i) => " " + (i + 1) + " " +
+            (!ball.gameObject.activeSelf ? "off" : (IsFalling(ball) ? "falling " : "waiting ") + ball.BallType) + ";")) + "\n");
         screen.Append("  remove-ads buttons: " + Resources.FindObjectsOfTypeAll<UIButton>().Count(button => button.gameObject.activeSelf) + " shown\n");
         screen.Append("  lid " + (Scene.LidOpen.activeSelf ? "open" : "closed") + " | sounds:" +
             string.Concat(AudioSource.played.Select(source => string.Format(CultureInfo.InvariantCulture, " {0} {1} (pitch {2:0.00})",

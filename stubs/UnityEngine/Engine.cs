@@ -78,10 +78,13 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Destroys every object and starts the clock, input and quit state anew for the next scene.
+        /// Deactivates every object, as Unity runs OnDisable on the whole scene before destroying it,
+        /// then destroys them all and starts the clock, input and quit state anew for the next scene.
         /// </summary>
         internal static void Unload()
         {
+            foreach (GameObject gameObject in objects.ToArray())
+                gameObject.SetActive(false);
             foreach (GameObject gameObject in objects.ToArray())
                 Object.Destroy(gameObject);
 

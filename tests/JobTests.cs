@@ -211,6 +211,11 @@ public class JobTests
         Assert.Contains("Interstitial ad shown", Log.ToString());
         Assert.Contains("Player score sent!", Log.ToString());
         Assert.Equal("", Scene.Cups[0].GetComponent<UILabel>().text);
+
+        // The tally starts again after the run goes on.
+        Run("press ButtonRewardedAd", "wait 1", "enter 1 emptycup");
+        Run("catch 1 " + Falling()[0]);
+        Assert.Equal("[FFFF00]+1[-] ", Scene.Cups[0].GetComponent<UILabel>().text);
     }
 
     [Fact]

@@ -47,12 +47,12 @@ public class RuleTests
     public void LevelsSpeedUpTheCupsAndColourThemOnSchedule()
     {
         Start();
-        Run("press ButtonGame", "wait 70");
-        Assert.Equal("Level 6", Label("Level Label"));
-        Assert.Equal(2f / 1.5f, CupActivator.Instance.CupActivationInterval, 3);
-        Assert.Equal(new[] { ColorTypes.Green, ColorTypes.Yellow, ColorTypes.Yellow, ColorTypes.Yellow }, Scene.Cups.Select(cup => cup.CupType));
+        Run("press ButtonGame", "wait 85");
+        Assert.Equal("Level 7", Label("Level Label"));
+        Assert.Equal(2f / 1.6f, CupActivator.Instance.CupActivationInterval, 3);
+        Assert.Equal(new[] { ColorTypes.Green, ColorTypes.Blue, ColorTypes.Yellow, ColorTypes.Yellow }, Scene.Cups.Select(cup => cup.CupType));
 
-        Run("wait 120");
+        Run("wait 110");
         Assert.Equal("Level 18", Label("Level Label"));
         Assert.Equal(new[] { ColorTypes.Green, ColorTypes.Blue, ColorTypes.Purple, ColorTypes.Red }, Scene.Cups.Select(cup => cup.CupType));
     }

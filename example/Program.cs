@@ -115,7 +115,7 @@ static class Program
                 ball = Pick(Scene.Balls, words[2]);
                 if (cup == null || ball == null)
                     return false;
-                // A ball only falls into a cup whose edge trigger is armed.
+                // Only a falling ball reaches a cup, and only an armed edge trigger reports it.
                 if (cup.GetComponent<EdgeCollider2D>().enabled && IsFalling(ball))
                     cup.gameObject.SendMessage("OnTriggerEnter2D", ball.GetComponent<Collider2D>());
                 return true;

@@ -76,7 +76,7 @@ static class Scene
         EmptyCupTrigger.gameObject.tag = "EmptyCup";
         CheckEmptyTrigger = Create("Check Empty Trigger", 0f, -4f).AddComponent<Collider2D>();
         CheckEmptyTrigger.gameObject.tag = "CheckEmpty";
-        LidOpen = Create("Lid Open", 0f, 4.8f, 0f, false);
+        LidOpen = Create("Lid Open", 0f, 4.8f);
         GameObject lidClosed = Create("Lid Closed", 0f, 4.8f);
 
         GameObject messageBox = Create("Message Box", 0f, 0f, 0f, false);

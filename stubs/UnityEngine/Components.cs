@@ -65,8 +65,6 @@ namespace UnityEngine
 
         public AnimationClip clip { get; set; }
 
-        public bool isPlaying { get; private set; }
-
         public AnimationState this[string name]
         {
             get
@@ -78,14 +76,15 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// Nothing is animated here: playing and stopping change nothing that the scripts read.
+        /// </summary>
         public void Play()
         {
-            isPlaying = true;
         }
 
         public void Stop()
         {
-            isPlaying = false;
         }
     }
 

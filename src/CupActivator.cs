@@ -216,6 +216,8 @@ sealed class CupActivator : MonoBehaviour
             cupBehaviour.SetCupTypeTo(BallBehaviour.ColorTypes.Yellow);
             cupBehaviour.DisablePhysics();
             cupBehaviour.IsLost = false;
+            cupBehaviour.InitializeScoreLabel();
+            cupBehaviour.InitializeCupScores();
 
             cup.SetActive(false);
         }

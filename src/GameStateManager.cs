@@ -157,6 +157,8 @@ sealed class GameStateManager : MonoBehaviour
         DisableGameSystems();
 
         NGUITools.SetActive(PanelGame.gameObject, false);
+        NGUITools.SetActive(PanelPause.gameObject, false);
+        NGUITools.SetActive(PanelGameOver.gameObject, false);
         NGUITools.SetActive(PanelMenu.gameObject, true);
     }
 

@@ -187,15 +187,19 @@ public class JobTests
         Assert.Equal("0", Label("Score Label"));
         Assert.Equal(1, Scene.Cups.Count(cup => cup.gameObject.activeSelf));
         Assert.True(Time.timeScale > 9.5f);
+
+        Run("wait 2", "enter 1 emptycup");
+        Run("catch 1 " + Falling()[0]);
+        Assert.Equal("[FFFF00]+1[-] ", Scene.Cups[0].GetComponent<UILabel>().text);
     }
 
     [Fact]
     public void MenuStopsTheGameSystems()
     {
         Start();
-        Run("press ButtonGame", "wait 2", "press ButtonMenu");
+        Run("press ButtonGame", "wait 2", "press ButtonPause", "press ButtonMenu");
         Assert.True(Shown(0));
-        Assert.False(Shown(1));
+        Assert.False(Shown(1) || Shown(2) || Shown(3));
         Assert.False(BallActivator.Instance.enabled);
         Assert.False(CupActivator.Instance.enabled);
         Assert.Empty(Falling());

@@ -186,7 +186,7 @@ static class Program
         return screen.ToString();
     }
 
-    private static bool IsFalling(BallBehaviour ball)
+    internal static bool IsFalling(BallBehaviour ball)
     {
         return ball.gameObject.activeSelf && !ball.IsInitialized;
     }

@@ -58,7 +58,7 @@ static class Play
 
     internal static int[] Falling()
     {
-        return Enumerable.Range(1, 8).Where(n => Scene.Balls[n - 1].gameObject.activeSelf && !Scene.Balls[n - 1].IsInitialized).ToArray();
+        return Enumerable.Range(1, 8).Where(n => Program.IsFalling(Scene.Balls[n - 1])).ToArray();
     }
 
     /// <summary>

@@ -29,7 +29,7 @@ internal sealed class TimescaleLerper : MonoBehaviour
         var time = 0.0f;
         var step = 1.0f / duration;
 
-        while (Mathf.Abs(1f - time) > 0.01f)
+        while (1f - time > 0.01f)
         {
             Time.timeScale = Mathf.Lerp(start, end, time);
             // Time.deltaTime is scaled, so dividing by timeScale advances by roughly real time;

@@ -60,6 +60,13 @@ public class JobTests
         Assert.Equal(1f, Time.timeScale);
         Assert.True(Scene.Cups[0].gameObject.activeSelf);
         Assert.NotEmpty(Falling());
+
+        // A short ramp whose step passes over 1 still ends.
+        var ramp = TimescaleLerper.Instance.Lerp(10f, 1f, 0.51f);
+        int frames = 0;
+        while (ramp.MoveNext() && ++frames < 100)
+            Engine.RunFrame();
+        Assert.True(frames < 100);
     }
 
     [Fact]

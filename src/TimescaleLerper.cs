@@ -13,7 +13,7 @@ internal sealed class TimescaleLerper : MonoBehaviour
                 instance = FindObjectOfType(typeof(TimescaleLerper)) as TimescaleLerper;
                 if (instance != null)
                     return instance;
-                var gameobj = new GameObject("CupActivator");
+                var gameobj = new GameObject("TimescaleLerper");
                 instance = gameobj.AddComponent<TimescaleLerper>();
             }
             return instance;

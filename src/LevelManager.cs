@@ -169,8 +169,8 @@ internal sealed class LevelManager : MonoBehaviour
 
     private void ColorACupOnLevels()
     {
-        CupBehaviour cupWithIceBlock = CupActivator.Instance.GetFirstYellowEmptyCup();
-        if(cupWithIceBlock == null)
+        CupBehaviour yellowCup = CupActivator.Instance.GetFirstYellowEmptyCup();
+        if(yellowCup == null)
             return;
 
         // Only these exact levels recolour a cup. If no empty yellow cup exists at that moment,
@@ -178,25 +178,25 @@ internal sealed class LevelManager : MonoBehaviour
         switch (currentLevel)
         {
             case 2:
-                cupWithIceBlock.SetCupTypeTo(BallBehaviour.ColorTypes.Green);
+                yellowCup.SetCupTypeTo(BallBehaviour.ColorTypes.Green);
                 break;
             case 6:
-                cupWithIceBlock.SetCupTypeTo(BallBehaviour.ColorTypes.Blue);
+                yellowCup.SetCupTypeTo(BallBehaviour.ColorTypes.Blue);
                 break;
             case 11:
-                cupWithIceBlock.SetCupTypeTo(BallBehaviour.ColorTypes.Purple);
+                yellowCup.SetCupTypeTo(BallBehaviour.ColorTypes.Purple);
                 break;
             case 17:
-                cupWithIceBlock.SetCupTypeTo(BallBehaviour.ColorTypes.Red);
+                yellowCup.SetCupTypeTo(BallBehaviour.ColorTypes.Red);
                 break;
             case 24:
-                cupWithIceBlock.SetCupTypeTo(BallBehaviour.ColorTypes.Orange);
+                yellowCup.SetCupTypeTo(BallBehaviour.ColorTypes.Orange);
                 break;
             case 32:
-                cupWithIceBlock.SetCupTypeTo(BallBehaviour.ColorTypes.Black);
+                yellowCup.SetCupTypeTo(BallBehaviour.ColorTypes.Black);
                 break;
             case 41:
-                cupWithIceBlock.SetCupTypeTo(BallBehaviour.ColorTypes.Black);
+                yellowCup.SetCupTypeTo(BallBehaviour.ColorTypes.Black);
                 break;
         }
     }
